@@ -1,0 +1,44 @@
+using UnityEngine;
+using AnimationOrTween;
+
+public class IsInObj1 : MonoBehaviour {
+
+
+	
+	public GameObject tag2 ;
+	public GameObject area;
+	
+	bool AlreadyinFinish;
+	
+	DragShip dragship;
+	
+	// Use this for initialization
+	void Start () {
+	
+		dragship = gameObject.GetComponent<DragShip>();
+
+		AlreadyinFinish = false;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+
+		Bounds tasAbonds = area.collider.bounds;
+		Bounds tasbonds2 = tag2.collider.bounds;
+		
+		if(tasAbonds.Contains(tasbonds2.max) && tasAbonds.Contains(tasbonds2.min) && !AlreadyinFinish){
+			
+
+			// Quaternion y beyond ±0.5 means the ship is turned more than about 60° about y from
+			// its start.
+			if(tag2.transform.rotation.y < -0.5f || tag2.transform.rotation.y > 0.5f){
+					dragship.BoatInFinish();
+					
+					AlreadyinFinish = true;
+			}
+			
+		}
+	
+	}
+}

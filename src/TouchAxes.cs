@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Axis names used for touch input.
+/// </summary>
+public enum TouchAxes { Horizontal, Vertical }
