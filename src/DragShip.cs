@@ -321,8 +321,8 @@ public class DragShip: MonoBehaviour {
 
 		ZiMu.GetComponent<UILabel>().text = text;
 
-		// Each call starts another 5 second hide timer; an earlier timer can hide a newer caption
-		// early.
+		// A new caption gets its full 5 seconds: the hide timer of an earlier caption is stopped.
+		StopCoroutine("ZiMuHide");
 		StartCoroutine("ZiMuHide");
 
 	}
