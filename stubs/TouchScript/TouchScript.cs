@@ -37,8 +37,7 @@ namespace TouchScript
 		public void EndTouch(int id)
 		{
 			TouchPoint touch = TouchPoints.Find(t => t.Id == id);
-			TouchPoints.Remove(touch);
-			TouchesEnded?.Invoke(this, new TouchEventArgs(touch));
+			if (TouchPoints.Remove(touch)) TouchesEnded?.Invoke(this, new TouchEventArgs(touch));
 		}
 	}
 }
