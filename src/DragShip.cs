@@ -190,10 +190,9 @@ public class DragShip: MonoBehaviour {
 				
 				for(int i = 0; i < 4; i++){
 					
-					if(ShipPickingGroup[i] == hit.transform.gameObject){
+					// Releasing over the slot of the tug already placed does nothing.
+					if(ShipPickingGroup[i] == hit.transform.gameObject && UsingShip[0] != Ship[i]){
 						Ship[i].SetActive(true);				
-						// Releasing over an already used slot places that ship again and still
-						// counts; a third count would overrun UsingShip.
 						UsingShip[TotalShip] = Ship[i];
 						TotalShip++;
 						

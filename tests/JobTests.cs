@@ -86,7 +86,7 @@ public class JobTests
 		Harbour("press Icon0\nmouse 400 400\nrelease Icon0");
 		Assert.DoesNotContain(Engine.objects, o => o.name.Contains("Tuo") && o.activeSelf);
 
-		Play("press Icon3\nmouse 496 152\nrelease Icon3");
+		Play("press Icon3\nmouse 496 152\nrelease Icon3\npress Icon1\nrelease Icon1");
 		Assert.False(Active("WinTouchJoy"));
 		Play("press Icon2\nmouse 161 152\nrelease Icon2");
 		BoatControler[] controlers = Named("WinTouchJoy").GetComponents<BoatControler>();
