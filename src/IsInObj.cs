@@ -19,11 +19,11 @@ public class IsInObj : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		Bounds tasbonds = tag.collider.bounds;
-		Bounds tasAbonds = area.collider.bounds;
+		Bounds tagBounds = tag.collider.bounds;
+		Bounds areaBounds = area.collider.bounds;
 		
 		// Fires once, when both corners of the tag bounds lie inside the area bounds.
-		if(tasAbonds.Contains(tasbonds.max) && tasAbonds.Contains(tasbonds.min) && !AlreadyinGangKou){
+		if(areaBounds.Contains(tagBounds.max) && areaBounds.Contains(tagBounds.min) && !AlreadyinGangKou){
 			
 			dragship.BoatInGangKou();
 			

@@ -24,10 +24,10 @@ public class IsInObj1 : MonoBehaviour {
 	void Update () {
 	
 
-		Bounds tasAbonds = area.collider.bounds;
-		Bounds tasbonds2 = tag2.collider.bounds;
+		Bounds areaBounds = area.collider.bounds;
+		Bounds tag2Bounds = tag2.collider.bounds;
 		
-		if(tasAbonds.Contains(tasbonds2.max) && tasAbonds.Contains(tasbonds2.min) && !AlreadyinFinish){
+		if(areaBounds.Contains(tag2Bounds.max) && areaBounds.Contains(tag2Bounds.min) && !AlreadyinFinish){
 			
 
 			// Quaternion y beyond ±0.5 means the ship is turned more than about 60° about y from
