@@ -36,7 +36,7 @@ public class TouchInput : MonoBehaviour
     /// <summary>
     /// 手指是否触摸到了背景
     /// </summary>
-    private bool touchBackgrod;
+    private bool touchBackground;
 
     /// <summary>
     /// Horizontal的轴偏移量
@@ -106,7 +106,7 @@ public class TouchInput : MonoBehaviour
     void Update()
     {
         //检测是否真正触摸到了按钮控制区
-        if (touchBackgrod)
+        if (touchBackground)
         {
             //如果真的触摸屏幕并且在控制的范围里
             //计算当前触摸点距离touchCenterPoint（中心点）的距离间隔
@@ -166,7 +166,7 @@ public class TouchInput : MonoBehaviour
                 horizontalOffset = 0;
                 verticalOffset = 0;
                 // With this cleared, Update eases the stick back to center.
-                touchBackgrod = false;
+                touchBackground = false;
             }
         }
     }
@@ -187,7 +187,7 @@ public class TouchInput : MonoBehaviour
             if (Vector2.Distance(v1, touchCenterPoint) <= backgroundSize / 2)
             {
                 res = true;//如果包含
-                touchBackgrod = true;
+                touchBackground = true;
 
                 //若尚未存储该触摸点，则记录它并设为pointId
                 if (!touchPoints.ContainsKey(touch.Id.ToString()))
@@ -203,7 +203,7 @@ public class TouchInput : MonoBehaviour
         if (!res)
         {
             // No touch hit the ring. The event's first touch is stored under the current pointId
-            // key, which is "-1" before any touch is tracked. touchBackgrod is left unchanged.
+            // key, which is "-1" before any touch is tracked. touchBackground is left unchanged.
             if (!touchPoints.ContainsKey(pointId.ToString()))
             { 
                 touchPoints.Add(pointId.ToString(), e.TouchPoints[0]);
