@@ -178,10 +178,10 @@ public class DragShip: MonoBehaviour {
 	/// Press starts the drag icon; release raycasts under the pointer and places the ship whose
 	/// picker slot was hit.
 	/// </summary>
-	void ShipIconPress(GameObject button, bool Bevent){
+	void ShipIconPress(GameObject button, bool pressed){
 
 		
-		IsPicking = Bevent;
+		IsPicking = pressed;
 		 
 		if(!IsPicking){
 			Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);	
