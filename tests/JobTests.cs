@@ -41,10 +41,10 @@ public class JobTests
 		Play("send DragShip Reset\nwait 0.1");
 		Assert.True(Active("ShipAnim"));
 		Assert.False(Active("ShipModel"));
-		Assert.Equal(0.6f, Get<Animator>("ShipAnim").GetFloat("MovIn"));
+		Assert.Equal(0.6f, Get<Animator>("ShipAnim").parameters["MovIn"]);
 
 		Play("wait 6");
-		Assert.Equal(0f, Get<Animator>("ShipAnim").GetFloat("MovIn"));
+		Assert.Equal(0f, Get<Animator>("ShipAnim").parameters["MovIn"]);
 		Assert.True(Active("ShipModel") && Active("Slot3") && Active("Icon3") && Active("ZiMu"));
 		Assert.Equal("把下栏中的拖船拖到蓝色或橙色区域！", Get<UILabel>("ZiMu").text);
 
@@ -74,7 +74,7 @@ public class JobTests
 		Play("put ShipGoods 250 0 150 90\nwait 0.1");
 		Assert.False(Active("WinTouchJoy") || Active("TouTuo0") || Active("WeiTuo1") || Active("ShipModel"));
 		Assert.True(Active("ShipAnim"));
-		Assert.Equal(0.6f, Get<Animator>("ShipAnim").GetFloat("MoveOut"));
+		Assert.Equal(0.6f, Get<Animator>("ShipAnim").parameters["MoveOut"]);
 
 		Assert.Contains("level 0: harbour", Play("wait 6.1"));
 		Assert.True(Active("ShipAnim") && !Active("WinTouchJoy"));

@@ -162,7 +162,6 @@ namespace UnityEngine
 		public Dictionary<string, float> parameters = new Dictionary<string, float>();
 
 		public void SetFloat(string name, float value) => parameters[name] = value;
-		public float GetFloat(string name) => parameters.GetValueOrDefault(name);
 	}
 
 	/// <summary>Blank art: a name only.</summary>
